@@ -21,12 +21,6 @@ public class AdManager : MonoBehaviour {
 	void Start () {
 		if (ConnectionCheck.IsConnected() && !areAdsInit)
 			TryInitAds();
-
-		Admob.Instance().initAdmob(bannerID, normalVideoID);
-		Admob.Instance().setTesting(isTest);
-		Admob.Instance().loadInterstitial();
-		Admob.Instance().rewardedVideoEventHandler += this.OnRewardedVideoFinished;
-		refrence.ShowBanner();
 	}
 	
 	// Update is called once per frame
