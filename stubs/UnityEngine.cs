@@ -250,12 +250,10 @@ namespace UnityEngine
     public class Texture2D : Object
     {
         public int width, height;
-        public byte[] bytes;
 
         // The size is read from a PNG's header; nothing is decoded.
         public Texture2D(byte[] bytes)
         {
-            this.bytes = bytes;
             if (bytes.Length >= 24)
             {
                 width = bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19];
@@ -267,11 +265,10 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture;
-        public Rect rect;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture.name };
+            return new Sprite { texture = texture, name = texture.name };
         }
     }
 
