@@ -475,7 +475,7 @@ namespace UnityEngine
             }
 
             RenderTexture source = screen;
-            foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.enabled && b.Has("OnRenderImage")))
+            foreach (MonoBehaviour behaviour in behaviours.Where(b => b.isActiveAndEnabled && b.Has("OnRenderImage")))
             {
                 RenderTexture destination = new RenderTexture();
                 behaviour.Call("OnRenderImage", source, destination);
