@@ -198,10 +198,6 @@ public class LoadCardInfoManager : MonoBehaviour {
                     TrySpawnBullshitLuckyCard(card, ref _sweetLuck);
                 }
 
-                // The best card is updated on every attempt, so an ID that is later rejected as a
-                // duplicate can still remain the best card.
-                PackOpeningScreen.refrence.ref_bestCard.GetComponent<Card>().ID = GetBetterId(PackOpeningScreen.refrence.ref_bestCard.GetComponent<Card>().ID, card.ID);
-
                 // This loop stops before the last card in the list, so a duplicate of the last
                 // card's ID is not caught. A duplicate causes a full re-roll of this card,
                 // including the rare rolls.
@@ -212,6 +208,9 @@ public class LoadCardInfoManager : MonoBehaviour {
                 }
 
             } while (_isCoppy);
+
+            // The best card is updated only with the ID the card keeps, never with a rejected one.
+            PackOpeningScreen.refrence.ref_bestCard.GetComponent<Card>().ID = GetBetterId(PackOpeningScreen.refrence.ref_bestCard.GetComponent<Card>().ID, card.ID);
         }
     }
             

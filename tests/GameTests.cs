@@ -131,6 +131,13 @@ public class GameTests : GameTest
         string saved = File.ReadAllText(Path.Combine(saves, "cardsInfo.json"));
         foreach (Card card in Pack.refrence.cards)
             Assert.Contains("{\"ID\":" + card.ID + ",\"rating\":" + card.rating.text + "}", saved);
+
+        // The next packs roll while the cards still hold this pack's IDs; the best card is still one of them.
+        for (int i = 0; i < 200; i++)
+        {
+            LoadCardInfoManager.refrence.GenerateCardLoadersIDs();
+            Assert.Contains(best.ID, Pack.refrence.cards.Select(card => card.ID));
+        }
     }
 
     [Fact]
