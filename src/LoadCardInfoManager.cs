@@ -118,14 +118,14 @@ public class LoadCardInfoManager : MonoBehaviour {
     /// they are removed, so at most two are in flight at once.
     /// </summary>
     public static bool CanLoadMore() {
-        int _someLol = 0;
+        int _loadersStarted = 0;
         foreach (CardLoader loader in refrence.cardLoaders) {
             if(loader.load_state != CardLoader.E_LOAD_STATE.NONE) {
-                _someLol++;
+                _loadersStarted++;
             }
         }
 
-        if(_someLol < 2) {
+        if(_loadersStarted < 2) {
             return true;
         } else {
             return false;
