@@ -8,9 +8,6 @@ public class CoinFactory : MonoBehaviour
     private static CoinFactory refrence;
     public GameObject pref_coin;
 
-    public CoinFactory()
-    { }
-
     // Use this for initialization
     public void Awake()
     {
@@ -27,9 +24,9 @@ public class CoinFactory : MonoBehaviour
     {
         bool run = true;
         //size of each stack: smallest = 2, biggest = 4
-        int miStackCoin = Random.Range(2, 5);
+        int stackSize = Random.Range(2, 5);
         //values of single coins: Add up to _allVal
-        int oneCoinVal = _allVal / miStackCoin == 0 ? 1 : _allVal / miStackCoin;
+        int oneCoinVal = _allVal / stackSize == 0 ? 1 : _allVal / stackSize;
 
         int toVal = 0;
         while (run)
